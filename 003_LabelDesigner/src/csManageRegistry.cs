@@ -10,7 +10,7 @@ namespace Label_Designer
             
         }
 
-        public void saveSettingsToRegistry(string key, string valu)
+        public static void saveSettingsToRegistry(string key, string valu)
         {
             // CreateSubKey sits outside the try, so a registry error here reaches the caller.
             RegistryKey reg = Registry.LocalMachine.CreateSubKey("Software\\RunLabel");
@@ -26,7 +26,7 @@ namespace Label_Designer
             }
         }
 
-        public string loadSettingsFromRegistry(string key)
+        public static string loadSettingsFromRegistry(string key)
         {
             // CreateSubKey opens the key with write access and creates it if absent, so reading
             // also needs rights to HKLM.
