@@ -34,6 +34,14 @@ namespace Label.Designer.Controls
 			pen.Dispose();
 		}
 		
+		/// <summary>
+		/// The printer has no ellipse, so it prints none.
+		/// </summary>
+		public override string PrinterCommands
+		{
+			get { return string.Empty; }
+		}
+
 		public override void RotateLeft (Graphics g)
 		{
 			rotationAngle += 90;

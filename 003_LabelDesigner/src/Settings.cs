@@ -230,7 +230,7 @@ namespace Label_Designer
                     string formatString;
                     // Millimeter and Inch keep two decimals and every other unit is shown whole; 5
                     // becomes "5.00" in millimetres and "5" otherwise.
-                    formatString = (m_ScaleMode == Label.Designer.Controls.ScaleMode.Millimeter | m_ScaleMode == Label.Designer.Controls.ScaleMode.Inch) ? "###,##0.00" : "###,##0";
+                    formatString = (m_ScaleMode == Label.Designer.Controls.ScaleMode.Millimeter | m_ScaleMode == Label.Designer.Controls.ScaleMode.Inches) ? "###,##0.00" : "###,##0";
                     txtWidth.Text = value.ToString(formatString);
 
                     // Reads back the formatted text, so csOptions holds the rounded value, not the
@@ -266,7 +266,7 @@ namespace Label_Designer
                 {
                     string formatString;
                     // Same unit-dependent format as the Width setter.
-                    formatString = (m_ScaleMode == Label.Designer.Controls.ScaleMode.Millimeter | m_ScaleMode == Label.Designer.Controls.ScaleMode.Inch) ? "###,##0.00" : "###,##0";
+                    formatString = (m_ScaleMode == Label.Designer.Controls.ScaleMode.Millimeter | m_ScaleMode == Label.Designer.Controls.ScaleMode.Inches) ? "###,##0.00" : "###,##0";
                     txtHeight.Text = value.ToString(formatString);
                     Label.Designer.Controls.csOptions.Labelheight = Convert.ToDouble(txtHeight.Text);
                     if (Label.Designer.Controls.csOptions.LogLevel > 2) new csUtil().logwriter("Settings.cs: setting new Height: csOptions.Labelheight with value " + (Convert.ToDouble(txtHeight.Text)).ToString()+ ", supportinfo, txtHeight.txt = " + txtHeight.Text );
