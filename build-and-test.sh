@@ -4,7 +4,7 @@
 set -eo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all LANG=nb_NO.UTF-8
-dotnet build tests/LabelDesigner.Tests.csproj -nologo -clp:ErrorsOnly
+dotnet build LabelDesigner.sln -nologo -clp:ErrorsOnly
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 mono "$runner" tests/bin/LabelDesigner.Tests.dll -noshadow | tee /tmp/labeldesigner-tests.log | grep -v '^\[log\]'
 sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\),.*/echo "tests: $((\1-\2-\3)) passed, $((\2+\3)) failed"/p' /tmp/labeldesigner-tests.log | sh

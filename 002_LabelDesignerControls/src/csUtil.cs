@@ -40,9 +40,9 @@ namespace Label.Designer.Controls
             {
                 System.Diagnostics.Process process = new System.Diagnostics.Process();
                 logwriter("starting converting to jpg, file " + pcxfile);
-                // Quoted because the startup path may contain spaces.
-                process.StartInfo = new System.Diagnostics.ProcessStartInfo("\"" + Application.StartupPath + "\\Label.Designer.Convertor.exe\"");
-                process.StartInfo.Arguments = " \"" + pcxfile + "\" -j --o \"" + Application.StartupPath + "\\Images\\\"";
+                process.StartInfo = new System.Diagnostics.ProcessStartInfo(Application.StartupPath + "\\Label.Designer.Convertor.exe");
+                // The file and the folder are quoted because the startup path may contain spaces.
+                process.StartInfo.Arguments = " \"" + pcxfile + "\" -j --o \"" + Application.StartupPath + "\\Images\"";
                 new csUtil().logwriter("process.StartInfo:" + process.StartInfo.FileName.ToString());
                 new csUtil().logwriter("process.StartInfo.Arguments: " + process.StartInfo.Arguments.ToString());
                 process.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
