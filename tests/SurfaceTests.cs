@@ -8,6 +8,8 @@ using Label.Designer.Manager;
 using Label.Designer.Utils;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// A DrawArea in a shown form, as the designer sets it going, with the mouse and key events a
 /// user would send.
@@ -27,18 +29,36 @@ public class Surface : DrawArea, IDisposable
 
 	public void Drag(int x1, int y1, int x2, int y2)
 	{
-		OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, x1, y1, 0));
-		OnMouseMove(new MouseEventArgs(MouseButtons.Left, 1, x2, y2, 0));
-		Thread.Sleep(350);
-		OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, x2, y2, 0));
-		Application.DoEvents();
+		Drag(this, x1, y1, x2, y2);
 	}
 
 	public DrawObject Draw(DrawToolType tool, int x1, int y1, int x2, int y2)
 	{
-		ActiveTool = tool;
-		Drag(x1, y1, x2, y2);
-		return GraphicsList.GetSelectedObject(0);
+		return Draw(this, tool, x1, y1, x2, y2);
+	}
+
+	/// <summary>
+	/// A press, a move and a release held long enough to go into the undo history.
+	/// </summary>
+	public static void Drag(DrawArea area, int x1, int y1, int x2, int y2)
+	{
+		Send(area, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, x1, y1, 0));
+		Send(area, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 1, x2, y2, 0));
+		Thread.Sleep(350);
+		Send(area, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, x2, y2, 0));
+		Application.DoEvents();
+	}
+
+	public static DrawObject Draw(DrawArea area, DrawToolType tool, int x1, int y1, int x2, int y2)
+	{
+		area.ActiveTool = tool;
+		Drag(area, x1, y1, x2, y2);
+		return area.GraphicsList.GetSelectedObject(0);
+	}
+
+	private static void Send(Control control, string method, EventArgs e)
+	{
+		typeof(Control).GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(control, new object[] { e });
 	}
 
 	public void Key(Keys key)
@@ -232,6 +252,9 @@ public class SurfaceTests
 	{
 		// 37.8 designer units a centimetre, 80 dots a centimetre at 203 dpi, y from the lower edge
 		// of a 15 cm label (1200 dots).
+		csOptions.Labelunit = "Centimetres";
+		csOptions.Labelheight = 15;
+		csOptions.Dpi = 203;
 		DrawText text = new DrawText(378, 189, 80, 15, "Laks");
 		text.TextFont = new Font(FontFamily.GenericSansSerif, 10);
 		Assert.Equal("PRPOS 800,769\rDIR 1\rALIGN 4\rFONT \"" + text.ConvertFont(text.TextFont.Name, "Regular") + "\",10\rPRTXT \"Laks\"\r", text.PrinterCommands);

@@ -1461,6 +1461,8 @@ namespace Label.Designer.Controls
                     if (txtEditbox.Text.Contains("<useby>#")) currentEditingTextObject.Text = new csValidinput().validUsebyinput(txtEditbox.Text);
                     else if (txtEditbox.Text.Contains("<price>#")) currentEditingTextObject.Text = new csValidinput().validPriceinput(txtEditbox.Text);
                     else currentEditingTextObject.Text = txtEditbox.Text;
+                    SetDirty();
+                    AddActionToHistory();
                 }
            }
            catch (Exception ec)

@@ -91,7 +91,16 @@ namespace Label.Designer.Controls
 
 		public void Clear()
 		{
-			graphicsList.Clear();
+			Load(new GraphicsList());
+		}
+
+		/// <summary>
+		/// Takes the objects of another list, such as a label file just read; the undo history
+		/// starts again from them.
+		/// </summary>
+		public void Load(GraphicsList other)
+		{
+			graphicsList = (ArrayList)other.graphicsList.Clone();
 			if (ClearEvent != null) ClearEvent(this, EventArgs.Empty);
 		}
 
