@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Label.Designer.Controls;
 using Label.Designer.Manager;
 using Label.Designer.Utils;
+using weightdefinition;
 
 namespace Label_Designer
 {
@@ -23,6 +24,13 @@ namespace Label_Designer
 		private DocManager docManager = new DocManager();
 		private Configuration config = new Configuration();
 		private StatusBar statusBar;
+		private csImageToUpload images = new csImageToUpload();
+		private csFontsToUpload fonts = new csFontsToUpload();
+
+		/// <summary>
+		/// The line of the printer program template where the barvalue: subroutine goes.
+		/// </summary>
+		private const string BARVALUE = "95000 'barvalue: the price values of the barcodes\r";
 
 		[STAThread]
 		static void Main()
@@ -54,6 +62,9 @@ namespace Label_Designer
 					new MenuItem("&Open...", new EventHandler(this.menuOpen_Click), Shortcut.CtrlO),
 					new MenuItem("&Save", new EventHandler(this.menuSave_Click), Shortcut.CtrlS),
 					new MenuItem("Save &As...", new EventHandler(this.menuSaveAs_Click)),
+					new MenuItem("-"),
+					new MenuItem("&Printer Programming...", new EventHandler(this.menuProducts_Click)),
+					new MenuItem("&Test print", new EventHandler(this.menuTestPrint_Click)),
 					new MenuItem("-"),
 					new MenuItem("E&xit", new EventHandler(this.menuExit_Click)) }),
 				new MenuItem("&Edit", new MenuItem[] {
@@ -221,6 +232,31 @@ namespace Label_Designer
 			SaveLabel("");
 		}
 
+		private void menuProducts_Click(object sender, EventArgs e)
+		{
+			if (csOptions.CurrentProgrammingForm == null)
+			{
+				csOptions.CurrentProgrammingForm = new Products(this);
+				csOptions.CurrentProgrammingForm.Show(this);
+			}
+			csOptions.CurrentProgrammingForm.Activate();
+		}
+
+		/// <summary>
+		/// Prints the saved label on the printer of the open Printer Programming window.
+		/// </summary>
+		private void menuTestPrint_Click(object sender, EventArgs e)
+		{
+			Products products = (Products)csOptions.CurrentProgrammingForm;
+			if (products == null)
+			{
+				MessageBox.Show(this, "Open the Printer Programming window first.");
+				return;
+			}
+			if ((docManager.Dirty || docManager.FileName == "") && !SaveLabel(docManager.FileName)) return;
+			products.printSingleLabel(LoadCodeForSingleLabel(docManager.FileName));
+		}
+
 		private void menuExit_Click(object sender, EventArgs e)
 		{
 			Close();
@@ -329,6 +365,97 @@ namespace Label_Designer
 		{
 			BarcodeType type = ((MenuItem)sender).Text.EndsWith("price") ? BarcodeType.CodeEAN13VektPris : BarcodeType.CodeEAN13;
 			ChangeSelection(delegate(DrawObject o) { if (o is DrawBarCode) o.BarType = type; });
+		}
+		#endregion
+
+		#region Printer code
+		/// <summary>
+		/// The printer code of a label file: its objects' commands from the back to the front,
+		/// with the tags turned into the program's variables.
+		/// </summary>
+		private static string LabelCode(string file)
+		{
+			GraphicsList list = DocManager.LoadDocument(file);
+			string code = "";
+			for (int i = list.Count - 1; i >= 0; i--)
+				code += list[i].PrinterCommands;
+			return new tagParser(code).getNewLabelstring();
+		}
+
+		/// <summary>
+		/// The name of a label in the program: its file name from the position that the Printer
+		/// Programming window sets.
+		/// </summary>
+		private static string LabelName(string file, int start)
+		{
+			string name = Path.GetFileNameWithoutExtension(file);
+			return start < name.Length ? name.Substring(start) : name;
+		}
+
+		/// <summary>
+		/// Builds the printer program of all labels and sum labels from the template beside the
+		/// exe, with the settings of the Printer Programming window; the images and fonts it uses
+		/// go to imagestoupload() and fontstoupload(). In demo mode every label also prints DEMO.
+		/// </summary>
+		public string LoadLabels(ArrayList labels, ArrayList sumlabels, int uart, bool makeAuto, bool stable, bool demomode)
+		{
+			Products products = (Products)csOptions.CurrentProgrammingForm;
+			tagParser parser = new tagParser();
+			csPrinterCode printerCode = new csPrinterCode();
+			string mainPrg = File.ReadAllText(Path.Combine(Application.StartupPath, "mainapp.prg")).Replace("\r\n", "\n").Replace('\n', '\r');
+
+			ArrayList names = new ArrayList();
+			ArrayList sumnames = new ArrayList();
+			ArrayList all = new ArrayList(labels);
+			all.AddRange(sumlabels);
+			string labelsCode = "";
+			for (int n = 0; n < all.Count; n++)
+			{
+				string file = (string)all[n];
+				string name = LabelName(file, products.getStartPostLbname());
+				if (n < labels.Count) names.Add(name); else sumnames.Add(name);
+				string code = printerCode.getLabelAttributtCode(name, n) + LabelCode(file);
+				if (demomode) code += "PRPOS 100,100\rDIR 1\rALIGN 4\rFONT \"Swiss 721 BT\",24\rPRTXT \"DEMO\"\r";
+				labelsCode += printerCode.addLineNr(code + "PRINTFEED\rRETURN\r", (n + 1) * 1000000);
+			}
+
+			WeightType weight = products.getWeightType();
+			if (weight == null) weight = new WeightType();
+			mainPrg = parser.newMain(mainPrg, labels.Count, sumlabels.Count);
+			mainPrg = parser.getLabenamesSub(mainPrg, names);
+			mainPrg = parser.getSumLabenamesSub(mainPrg, sumnames);
+			mainPrg = parser.getDatacatchSub(mainPrg, labels.Count);
+			mainPrg = parser.setACCESSCODE(mainPrg, products.getPincode());
+			mainPrg = parser.setDateTimeFormat(mainPrg, products.getDateFormat(), products.getTimeFormat());
+			mainPrg = parser.addStableUnstabelAtt(mainPrg, weight.StableCount, weight.UnstableCount);
+			mainPrg = parser.addGraduationValue(mainPrg, weight.Graduation);
+			mainPrg = mainPrg.Replace("<recbuffer>\r", printerCode.getComsetCode(uart, 70000, weight.StartChar, weight.SkipChars, weight.Maxchars, weight.StartPos, weight.StrLength));
+			mainPrg = mainPrg.Replace(BARVALUE, BARVALUE + printerCode.addLineNr(printerCode.getBarcodeValues(), 95001));
+			if (makeAuto) mainPrg = mainPrg.Replace("1780 QAuto% = 0", "1780 QAuto% = 1");
+			if (stable) mainPrg = mainPrg.Replace("1790 QStableOnly% = 0", "1790 QStableOnly% = 1");
+			mainPrg += labelsCode;
+
+			images.setList(new tagParser().getImageFiles(mainPrg));
+			fonts.setList(new tagParser().getFontFiles(mainPrg));
+			return mainPrg;
+		}
+
+		/// <summary>
+		/// One label for a test print: sample values for its variables, its code and PRINTFEED.
+		/// </summary>
+		public string LoadCodeForSingleLabel(string file)
+		{
+			return new tagParser().getDummyVariables() + LabelCode(file) + "PRINTFEED\r";
+		}
+
+		public csImageToUpload imagestoupload()
+		{
+			return images;
+		}
+
+		public csFontsToUpload fontstoupload()
+		{
+			return fonts;
 		}
 		#endregion
 

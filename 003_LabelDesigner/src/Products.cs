@@ -7,6 +7,7 @@ using System.IO;
 using System.Threading;
 using Label_Designer.comm;
 using Label.Designer.Controls;
+using weightdefinition;
 namespace Label_Designer
 {
 	/// <summary>
@@ -1400,26 +1401,26 @@ namespace Label_Designer
 		private void Products_Load(object sender, System.EventArgs e)
 		{
 			try{
-			if(Label_Designer.comm.csManageRegistry.loadSettingsFromRegistry("products_top")!="")
-				this.Top = Convert.ToInt32(Label_Designer.comm.csManageRegistry.loadSettingsFromRegistry("products_top"));
-			if(Label_Designer.comm.csManageRegistry.loadSettingsFromRegistry("products_left")!="")
-				this.Left = Convert.ToInt32(Label_Designer.comm.csManageRegistry.loadSettingsFromRegistry("products_left"));			
+			if(csManageRegistry.loadSettingsFromRegistry("products_top")!="")
+				this.Top = Convert.ToInt32(csManageRegistry.loadSettingsFromRegistry("products_top"));
+			if(csManageRegistry.loadSettingsFromRegistry("products_left")!="")
+				this.Left = Convert.ToInt32(csManageRegistry.loadSettingsFromRegistry("products_left"));			
 		
-			if(Label_Designer.comm.csManageRegistry.loadSettingsFromRegistry("bootdevice")!="")			
+			if(csManageRegistry.loadSettingsFromRegistry("bootdevice")!="")			
 			{
-				string tmp = Label_Designer.comm.csManageRegistry.loadSettingsFromRegistry("bootdevice");
+				string tmp = csManageRegistry.loadSettingsFromRegistry("bootdevice");
 				// "-1" is the value returned for a registry key that has never been written. The
 				// same rule is used throughout loadSettings.
 				if(tmp=="-1")
 					chBootDevice.Text="card1:";		//if registry not written yet, set default card1
 				else
-					chBootDevice.Text=Label_Designer.comm.csManageRegistry.loadSettingsFromRegistry("bootdevice");
+					chBootDevice.Text=csManageRegistry.loadSettingsFromRegistry("bootdevice");
 				}
 			
 
-			txtIpAddress.Text=(string)Label_Designer.comm.csManageRegistry.loadSettingsFromRegistry("ftpIpAddress");
-			txtUsername.Text=Label_Designer.comm.csManageRegistry.loadSettingsFromRegistry("ftpUsername","user").ToString();
-			txtPassword.Text=Label_Designer.comm.csManageRegistry.loadSettingsFromRegistry("ftpPassword","").ToString();
+			txtIpAddress.Text=(string)csManageRegistry.loadSettingsFromRegistry("ftpIpAddress");
+			txtUsername.Text=csManageRegistry.loadSettingsFromRegistry("ftpUsername","user").ToString();
+			txtPassword.Text=csManageRegistry.loadSettingsFromRegistry("ftpPassword","").ToString();
 			}catch{}
 			initMapLabelsList();
 			cbPrinters.SelectedIndex=0;
@@ -1586,9 +1587,8 @@ namespace Label_Designer
 				foreach(string filename in fileEntries)
 				{
 					string bf = filename.ToString();
-					// Takes the file name after the last backslash, for example "C:\a\X.lds" gives
-					// "X.lds".
-					string rf = bf.Substring(bf.LastIndexOf("\\")+1,bf.Length-bf.LastIndexOf("\\")-1);
+					// Takes the file name, for example "C:\a\X.lds" gives "X.lds".
+					string rf = Path.GetFileName(bf);
 
 					//if file is a sumlabel, sort differently..
 					if(rf.Substring(0,3) == "SUM")
@@ -1832,7 +1832,7 @@ namespace Label_Designer
 
 		private void setLastfolderUsed(string path)
 		{
-			Label_Designer.comm.csManageRegistry.saveSettingsToRegistry("LastFolder", path);
+			csManageRegistry.saveSettingsToRegistry("LastFolder", path);
 		}
 
 		/// <summary>
@@ -1840,7 +1840,7 @@ namespace Label_Designer
 		/// </summary>
 		private string getLastfolderUsed()
 		{
-			string path =Label_Designer.comm.csManageRegistry.loadSettingsFromRegistry("LastFolder");
+			string path =csManageRegistry.loadSettingsFromRegistry("LastFolder");
 
 			if (path == "-1")
 			{
@@ -2617,7 +2617,7 @@ namespace Label_Designer
 				if(howmanyleft>0)
 				{		
 					res  = "No license found on printer, use license from licensepool? ("+howmanyleft.ToString()+" left)";
-					Label_Designer.comm.csUtil u = new Label_Designer.comm.csUtil();
+					csUtil u = new csUtil();
 					u.logwriter(res);
 				
 					choose = System.Windows.Forms.MessageBox.Show(res,

@@ -48,6 +48,15 @@ namespace Label_Designer
 
             return valu;
         }
+
+        /// <summary>
+        /// The value of the key, or defaultValue when the key has never been written.
+        /// </summary>
+        public static string loadSettingsFromRegistry(string key, string defaultValue)
+        {
+            object valu = Registry.LocalMachine.CreateSubKey("Software\\RunLabel").GetValue(key);
+            return valu == null ? defaultValue : valu.ToString();
+        }
     }
 
 }

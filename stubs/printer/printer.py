@@ -11,9 +11,9 @@ folder = sys.argv[1] if len(sys.argv) > 1 else "."
 os.makedirs(folder, exist_ok=True)
 log = open(os.path.join(folder, "printer.log"), "a", buffering=1)
 ANSWERS = {
-    "?VERSION$": "Fingerprint 8.70 stand-in",
+    "?VERSION$": "Fingerprint 8.70",
     "?VERSION$(1)": "PF4i",
-    "?VERSION$(2)": "Fingerprint",
+    "?VERSION$(2)": "PF4i stand-in",
     'PRINT FRE("tmp:")': "262144",
     "PRINT SYSVAR(45)": "1.00",
 }

@@ -1,0 +1,125 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Windows.Forms;
+using Label.Designer.Controls;
+using Label.Designer.Manager;
+using Label_Designer;
+using Xunit;
+using csManageRegistry = Label_Designer.csManageRegistry;
+
+// P3 and D7: the printer program that the Printer Programming window builds through the
+// designer, and the registry settings it keeps.
+public class ProgrammingTests
+{
+	static string SaveLabel(string folder, string name, params string[] texts)
+	{
+		GraphicsList list = new GraphicsList();
+		int y = 20;
+		foreach (string text in texts)
+		{
+			list.Add(new DrawText(20, y, 120, 15, text));
+			y += 30;
+		}
+		string file = Path.Combine(folder, name);
+		new DocManager().SaveDocument(file, list);
+		return file;
+	}
+
+	/// <summary>
+	/// The designer with its Printer Programming window open, as File > Printer Programming
+	/// opens it.
+	/// </summary>
+	static DesignerMain Start()
+	{
+		csManageRegistry.saveSettingsToRegistry("pincode", "4321");
+		csManageRegistry.saveSettingsToRegistry("lbnamestartpos", "2");
+		csManageRegistry.saveSettingsToRegistry("weightmodel", "0");
+		DesignerMain main = new DesignerMain();
+		main.Show();
+		main.Menu.MenuItems[0].MenuItems[5].PerformClick();
+		Application.DoEvents();
+		return main;
+	}
+
+	static void Stop(DesignerMain main)
+	{
+		csOptions.CurrentProgrammingForm.Dispose();
+		csOptions.CurrentProgrammingForm = null;
+		main.Dispose();
+	}
+
+	[Fact]
+	public void LoadLabelsBuildsOneProgramOfAllLabels()
+	{
+		string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(folder);
+		DesignerMain main = Start();
+		try
+		{
+			Assert.IsType<Products>(csOptions.CurrentProgrammingForm);
+			ArrayList labels = new ArrayList { SaveLabel(folder, "01fish.lds", "<weight>", "<picture>#LOGO.PCX"), SaveLabel(folder, "02meat.lds", "<price>#00012.50") };
+			ArrayList sums = new ArrayList { SaveLabel(folder, "SUMday.lds", "Total") };
+			string program = main.LoadLabels(labels, sums, 2, true, false, true);
+
+			Assert.Contains("\r51101 IF QStep% = 0 THEN GOTO 1000000\r51102 IF QStep% = 1 THEN GOTO 2000000\r", program);
+			Assert.Contains("QLabels% = 2 : QSumlabels% = 1\r", program);
+			Assert.Contains("\r99650 IF QSumlb% = 0 THEN GOTO 3000000\r", program);
+			Assert.Contains("\r85002 LABELN$(0)=\"FISH\"\r85003 LABELN$(1)=\"MEAT\"\r", program);
+			Assert.Contains("\r89922 SLABELN$(0)=\"MDAY\"\r", program);
+			Assert.Contains("\r32320 QCode$ = \"4321\" :\r", program);
+			Assert.Contains("\r1770 QMinGrad$ = \"0.002\"\r", program);
+			Assert.Contains("\r1780 QAuto% = 1\r1790 QStableOnly% = 0\r", program);
+			Assert.Contains("ON COMSET 2 GOSUB 70010 ", program);
+			Assert.Contains("\r95001 barvalue:\r", program);
+			Assert.Contains("\r1000000 lb0name$ = \"fish\"\r", program);
+			Assert.Contains(" PRTXT QWeight$\r", program);
+			Assert.Contains(" PRIMAGE \"LOGO.PCX\"\r", program);
+			Assert.Contains(" QPerPrice$=\"12.50\"\r", program);
+			Assert.Contains("\r3000000 lb2name$ = \"Mday\"\r", program);
+			Assert.Equal(3, program.Split(new string[] { "PRTXT \"DEMO\"" }, StringSplitOptions.None).Length - 1);
+			// Products fills the set-up tags after LoadLabels; then no tag is left.
+			program = new tagParser().getSetupParam(program, "-75", "-30", "0", "2");
+			Assert.DoesNotContain("<", program.Replace("<>", "").Replace(" < ", ""));
+			Assert.Equal(new ArrayList { "LOGO.PCX" }, main.imagestoupload().getList());
+
+			Assert.DoesNotContain("DEMO", main.LoadLabels(labels, sums, 1, false, false, false));
+		}
+		finally
+		{
+			Stop(main);
+			Directory.Delete(folder, true);
+		}
+	}
+
+	[Fact]
+	public void ASingleLabelIsPrintedWithSampleValues()
+	{
+		string folder = Path.GetTempPath();
+		string file = SaveLabel(folder, Guid.NewGuid().ToString("N") + ".lds", "<weight>");
+		DesignerMain main = new DesignerMain();
+		try
+		{
+			string code = main.LoadCodeForSingleLabel(file);
+			Assert.StartsWith("QWeight$ = \"0.199\"\r", code);
+			Assert.Contains("\rPRTXT QWeight$\r", code);
+			Assert.EndsWith("\rPRINTFEED\r", code);
+		}
+		finally
+		{
+			main.Dispose();
+			File.Delete(file);
+		}
+	}
+
+	[Fact]
+	public void ARegistrySettingFallsBackToItsDefault()
+	{
+		string key = "test" + Guid.NewGuid().ToString("N");
+		Assert.Equal("user", csManageRegistry.loadSettingsFromRegistry(key, "user"));
+		Assert.Equal("-1", csManageRegistry.loadSettingsFromRegistry(key));
+		csManageRegistry.saveSettingsToRegistry(key, "admin");
+		Assert.Equal("admin", csManageRegistry.loadSettingsFromRegistry(key, "user"));
+		Microsoft.Win32.Registry.LocalMachine.CreateSubKey("Software\\RunLabel").DeleteValue(key);
+	}
+}
