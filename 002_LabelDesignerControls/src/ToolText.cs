@@ -1,4 +1,3 @@
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace Label.Designer.Controls
@@ -6,7 +5,10 @@ namespace Label.Designer.Controls
 	//////////////////////////////////////////////////////////
 	// ToolText
 	//
-	public class ToolText : ToolObject
+	/// <summary>
+	/// Only the cursor and the created object differ from ToolRectangle.
+	/// </summary>
+	public class ToolText : ToolRectangle
 	{
 		public ToolText()
 		{
@@ -16,17 +18,6 @@ namespace Label.Designer.Controls
 		public override void OnMouseDown(DrawArea drawArea, MouseEventArgs e)
 		{
 			AddNewObject(drawArea, new DrawText(e.X, e.Y, 80, 20));
-		}
-
-		public override void OnMouseMove(DrawArea drawArea, MouseEventArgs e)
-		{
-			drawArea.Cursor = Cursor;
-
-			if (e.Button == MouseButtons.Left)
-			{
-				drawArea.GraphicsList[0].MoveHandleTo(new Point(e.X, e.Y), 5);
-				drawArea.Refresh();
-			}
 		}
 	}
 }
