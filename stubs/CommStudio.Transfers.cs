@@ -19,24 +19,6 @@ namespace CommStudio.Transfers
 	{
 		public class EndFileEventArgs : EventArgs
 		{
-			private string fileName;
-			private bool success;
-
-			public EndFileEventArgs(string fileName, bool success)
-			{
-				this.fileName = fileName;
-				this.success = success;
-			}
-
-			public string FileName
-			{
-				get { return fileName; }
-			}
-
-			public bool Success
-			{
-				get { return success; }
-			}
 		}
 
 		public delegate void EndFileEventHandler(object sender, EndFileEventArgs e);
@@ -96,7 +78,7 @@ namespace CommStudio.Transfers
 				}
 				sz.WaitForExit();
 				Connection.Reattach();
-				Raise(new EndFileEventArgs(file, sz.ExitCode == 0));
+				Raise(new EndFileEventArgs());
 			});
 			pump.IsBackground = true;
 			pump.Start();

@@ -73,17 +73,6 @@ namespace Label.Designer.Controls
 			get { return graphicsList.Count; }
 		}
 
-		public int SelectionCount
-		{
-			get
-			{
-				int n = 0;
-				foreach (DrawObject o in graphicsList)
-					if (o.Selected) n++;
-				return n;
-			}
-		}
-
 		public void Add(DrawObject obj)
 		{
 			graphicsList.Insert(0, obj);
