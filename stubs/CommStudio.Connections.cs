@@ -152,6 +152,14 @@ namespace CommStudio.Connections
 			if (line != null) line.SetReceiver(receiver);
 		}
 
+		/// <summary>
+		/// Bytes that a transfer hands back to the connection.
+		/// </summary>
+		internal void Deliver(byte[] data)
+		{
+			if (data.Length > 0) Receive(data);
+		}
+
 		private void Receive(byte[] data)
 		{
 			int count;

@@ -1,6 +1,7 @@
 // Stand-in for the CommStudio file transfer component (CommStudio.Transfers): Upload hands the
 // ZMODEM protocol on to lrzsz's sz, which talks to the printer over the open SerialConnection.
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
@@ -52,8 +53,21 @@ namespace CommStudio.Transfers
 			info.RedirectStandardError = true;
 			Process sz = Process.Start(info);
 			Stream toSz = sz.StandardInput.BaseStream;
+			// The bytes that came after sz's last output: when sz ends they were not for it (the
+			// printer's answer after the session), so they go to the connection.
+			List<byte> afterOutput = new List<byte>();
+			bool ended = false;
 			Connection.Line.SetReceiver(delegate(byte[] data)
 			{
+				lock (afterOutput)
+				{
+					if (ended)
+					{
+						Connection.Deliver(data);
+						return;
+					}
+					afterOutput.AddRange(data);
+				}
 				try
 				{
 					toSz.Write(data, 0, data.Length);
@@ -74,10 +88,17 @@ namespace CommStudio.Transfers
 				{
 					byte[] data = new byte[n];
 					Array.Copy(buffer, data, n);
+					lock (afterOutput)
+						afterOutput.Clear();
 					Connection.Line.Write(data);
 				}
+				lock (afterOutput)
+				{
+					ended = true;
+					Connection.Reattach();
+					Connection.Deliver(afterOutput.ToArray());
+				}
 				sz.WaitForExit();
-				Connection.Reattach();
 				Raise(new EndFileEventArgs());
 			});
 			pump.IsBackground = true;

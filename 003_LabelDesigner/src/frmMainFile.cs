@@ -13,8 +13,8 @@ namespace Label_Designer
 	/// <summary>
 	/// The file handler: uploads images (.pcx) and fonts to the printer, one at a time: program
 	/// mode with the start character, TRANSFER ZMODEM "R", and the ZMODEM upload once the printer
-	/// is ready to receive; the next file follows the printer's "Ok". Image names without a
-	/// folder are looked for in the last label folder.
+	/// is ready to receive; the next file follows the printer's "Ok" after the upload. Image names
+	/// without a folder are looked for in the last label folder.
 	/// </summary>
 	public class frmMainFile : System.Windows.Forms.Form
 	{
@@ -42,7 +42,6 @@ namespace Label_Designer
 			transfer.SynchronizingObject = this;
 			transfer.Protocol = TransferProtocol.ZMODEM;
 			transfer.Connection = connection;
-			transfer.EndSession += new EventHandler(this.transfer_EndSession);
 
 			Button btAdd = new Button();
 			Button btClose = new Button();
@@ -136,14 +135,9 @@ namespace Label_Designer
 			}
 			else if (sent && fromBuff.IndexOf("Ok") > -1)
 			{
+				lsStatus.Items.Add("Uploaded " + Path.GetFileName(current));
 				UploadNext();
 			}
-		}
-
-		private void transfer_EndSession(object sender, EventArgs e)
-		{
-			lsStatus.Items.Add("Uploaded " + Path.GetFileName(current));
-			fromBuff = "";
 		}
 
 		private void btClose_Click(object sender, EventArgs e)
