@@ -30,11 +30,16 @@ public class ProgrammingTests
 	/// The designer with its Printer Programming window open, as File > Printer Programming
 	/// opens it.
 	/// </summary>
+	static readonly string[] settings = { "pincode", "4321", "lbnamestartpos", "2", "weightmodel", "0" };
+	static string[] saved = new string[settings.Length];
+
 	static DesignerMain Start()
 	{
-		csManageRegistry.saveSettingsToRegistry("pincode", "4321");
-		csManageRegistry.saveSettingsToRegistry("lbnamestartpos", "2");
-		csManageRegistry.saveSettingsToRegistry("weightmodel", "0");
+		for (int i = 0; i < settings.Length; i += 2)
+		{
+			saved[i] = csManageRegistry.loadSettingsFromRegistry(settings[i], null);
+			csManageRegistry.saveSettingsToRegistry(settings[i], settings[i + 1]);
+		}
 		DesignerMain main = new DesignerMain();
 		main.Show();
 		main.Menu.MenuItems[0].MenuItems[5].PerformClick();
@@ -47,6 +52,13 @@ public class ProgrammingTests
 		csOptions.CurrentProgrammingForm.Dispose();
 		csOptions.CurrentProgrammingForm = null;
 		main.Dispose();
+		// The settings that the test wrote give way to the user's own again.
+		Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey("Software\\RunLabel");
+		for (int i = 0; i < settings.Length; i += 2)
+		{
+			if (saved[i] == null) key.DeleteValue(settings[i], false);
+			else key.SetValue(settings[i], saved[i]);
+		}
 	}
 
 	[Fact]
