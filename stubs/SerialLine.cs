@@ -19,7 +19,8 @@ namespace StandIn
 		public static string DevicePath(string portName)
 		{
 			string path = portName == null ? null : Environment.GetEnvironmentVariable(portName);
-			return path != null && File.Exists(path) ? path : null;
+			// A port stays there when its device goes away, as a serial port does when the printer is off.
+			return path != null && (File.Exists(path) || lines.ContainsKey(path)) ? path : null;
 		}
 
 		/// <summary>
@@ -62,8 +63,15 @@ namespace StandIn
 		{
 			lock (stream)
 			{
-				stream.Write(data, 0, data.Length);
-				stream.Flush();
+				try
+				{
+					stream.Write(data, 0, data.Length);
+					stream.Flush();
+				}
+				catch (IOException)
+				{
+					// The device is gone: like a line to a printer that is switched off, the bytes are lost.
+				}
 			}
 		}
 
@@ -71,14 +79,21 @@ namespace StandIn
 		{
 			byte[] buffer = new byte[4096];
 			int n;
-			while ((n = stream.Read(buffer, 0, buffer.Length)) > 0)
+			try
 			{
-				byte[] data = new byte[n];
-				Array.Copy(buffer, data, n);
-				Action<byte[]> r;
-				lock (this)
-					r = receiver;
-				if (r != null) r(data);
+				while ((n = stream.Read(buffer, 0, buffer.Length)) > 0)
+				{
+					byte[] data = new byte[n];
+					Array.Copy(buffer, data, n);
+					Action<byte[]> r;
+					lock (this)
+						r = receiver;
+					if (r != null) r(data);
+				}
+			}
+			catch (IOException)
+			{
+				// The device is gone (the printer stand-in stopped): the line goes quiet.
 			}
 		}
 	}

@@ -125,6 +125,31 @@ public class ProgrammingTests
 	}
 
 	[Fact]
+	public void TheChosenDpiComesBackWhenTheWindowOpens()
+	{
+		Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey("Software\\RunLabel");
+		object before = key.GetValue("dpi");
+		try
+		{
+			// A first start takes 203; a stored 300 stays 300.
+			foreach (string dpi in new string[] { null, "300" })
+			{
+				if (dpi == null) key.DeleteValue("dpi", false);
+				else key.SetValue("dpi", dpi);
+				DesignerMain main = Start();
+				Stop(main);
+				Assert.Equal(dpi == null ? 203 : 300, csOptions.Dpi);
+				Assert.Equal(dpi ?? "203", csManageRegistry.loadSettingsFromRegistry("dpi"));
+			}
+		}
+		finally
+		{
+			if (before == null) key.DeleteValue("dpi", false);
+			else key.SetValue("dpi", before);
+		}
+	}
+
+	[Fact]
 	public void ARegistrySettingFallsBackToItsDefault()
 	{
 		string key = "test" + Guid.NewGuid().ToString("N");

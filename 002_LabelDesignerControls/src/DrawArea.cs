@@ -1437,6 +1437,7 @@ namespace Label.Designer.Controls
             txtEditbox.Left = o.Rectangle.Left + 2;
             txtEditbox.Text = o.Text;
             txtEditbox.Visible = true;
+            txtEditbox.Enabled = true;
             txtEditbox.BackColor = Color.Gainsboro;
             txtEditbox.Font = o.TextFont;
             txtEditbox.BringToFront();
@@ -1473,6 +1474,9 @@ namespace Label.Designer.Controls
             }
             txtEditbox.Visible = false;
             Refresh();
+            // Under Mono the hidden box stays the surface's active control and would take the
+            // focus back from the surface; disabled, it cannot.
+            txtEditbox.Enabled = false;
             Focus();
         }
         private void txtEditbox_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)

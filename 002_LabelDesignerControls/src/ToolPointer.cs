@@ -27,6 +27,7 @@ namespace Label.Designer.Controls
 		private int resizedObjectHandle;
 		private Point lastPoint = new Point(0, 0);
 		private Point startPoint = new Point(0, 0);
+		private DrawObject imageToAsk;
 
 		public override void OnMouseDown(DrawArea drawArea, MouseEventArgs e)
 		{
@@ -143,11 +144,19 @@ namespace Label.Designer.Controls
 			selectMode = SelectionMode.None;
 			drawArea.Capture = false;
 			drawArea.Refresh();
+			if (imageToAsk != null)
+			{
+				DrawObject o = imageToAsk;
+				imageToAsk = null;
+				AskForImage(drawArea, o);
+			}
 		}
 
 		/// <summary>
 		/// Called with null MouseEventArgs: a text or barcode opens the edit box, an image asks
-		/// for its file.
+		/// for its file. A double click asks on its button-up: a modal dialog shown while the
+		/// button is down keeps the button-up from the surface under Mono, which then takes every
+		/// later press for a double click.
 		/// </summary>
 		public override void OnDoubleClick(DrawArea drawArea, MouseEventArgs e)
 		{
@@ -158,14 +167,20 @@ namespace Label.Designer.Controls
 			}
 			else if (o is DrawImage)
 			{
-				OpenFileDialog dialog = new OpenFileDialog();
-				dialog.Filter = "Images (*.pcx;*.jpg;*.bmp;*.png)|*.pcx;*.PCX;*.jpg;*.bmp;*.png|All files (*.*)|*.*";
-				if (dialog.ShowDialog(drawArea) == DialogResult.OK)
-				{
-					o.FileName = dialog.FileName;
-					drawArea.SetDirty();
-					drawArea.Refresh();
-				}
+				if (Control.MouseButtons != MouseButtons.None) imageToAsk = o;
+				else AskForImage(drawArea, o);
+			}
+		}
+
+		private void AskForImage(DrawArea drawArea, DrawObject o)
+		{
+			OpenFileDialog dialog = new OpenFileDialog();
+			dialog.Filter = "Images (*.pcx;*.jpg;*.bmp;*.png)|*.pcx;*.PCX;*.jpg;*.bmp;*.png|All files (*.*)|*.*";
+			if (dialog.ShowDialog(drawArea) == DialogResult.OK)
+			{
+				o.FileName = dialog.FileName;
+				drawArea.SetDirty();
+				drawArea.Refresh();
 			}
 		}
 	}

@@ -296,6 +296,7 @@ namespace Label_Designer
 		private void menuCut_Click(object sender, EventArgs e)
 		{
 			drawArea.Cut();
+			drawArea.Capture = false;
 			UpdateTitle();
 		}
 

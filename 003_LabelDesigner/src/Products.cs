@@ -1428,7 +1428,8 @@ namespace Label_Designer
 			cbBaudrate.SelectedIndex=5;
 			txtCurrentFolder.Text=getLastfolderUsed();
 
-			cbDpi.SelectedIndex=0;
+			// Only a first start takes the first DPI: selecting it saves it over the stored one.
+			if(csManageRegistry.loadSettingsFromRegistry("dpi")=="-1") cbDpi.SelectedIndex=0;
 			findComports();
 			getWeights();
 			loadSettings();
