@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 using Label.Designer.Controls;
@@ -59,6 +60,49 @@ public class DesignerTests
 		finally
 		{
 			main.Dispose();
+		}
+	}
+
+	[Fact]
+	public void TheSettingsDialogReadsTheSizeItShowsAndStaysOpenForText()
+	{
+		CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+		System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+		Configuration config = new Configuration();
+		config.ScaleMode = ScaleMode.Millimeter;
+		config.Width = 10.5;
+		config.Height = 20;
+		Settings settings = new Settings(true, config);
+		Timer answer = new Timer();
+		try
+		{
+			settings.Show();
+			Button ok = (Button)settings.Controls.Find("btnOK", true)[0];
+			ok.PerformClick();
+			Assert.Equal(10.5, csOptions.Labelwidth);
+			Assert.Equal(20.0, csOptions.Labelheight);
+			// The message that the size is no number is answered.
+			answer.Interval = 100;
+			answer.Tick += delegate
+			{
+				foreach (Form f in Application.OpenForms)
+				{
+					if (f == settings || !f.Modal) continue;
+					f.Close();
+					return;
+				}
+			};
+			answer.Start();
+			settings.Controls.Find("txtHeight", true)[0].Text = "twenty";
+			ok.PerformClick();
+			Assert.Equal(DialogResult.None, settings.DialogResult);
+			Assert.Equal(20.0, csOptions.Labelheight);
+		}
+		finally
+		{
+			answer.Dispose();
+			settings.Dispose();
+			System.Threading.Thread.CurrentThread.CurrentCulture = culture;
 		}
 	}
 

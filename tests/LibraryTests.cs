@@ -15,11 +15,11 @@ public class LibraryTests
 
 	public static string DefXml(string name, bool complete)
 	{
-		// Graduation is written the way the program's culture reads it.
+		// Graduation is written with a decimal point, whatever the program's culture.
 		return "<WeightDefinition><DeviceClass><Name>" + name + "</Name><Description>Test scale</Description></DeviceClass>"
 			+ "<StreamDefinition><StartChar>chr$(2)</StartChar><StopChar>chr$(3)</StopChar><StartPos>4</StartPos><StrLength>6</StrLength>"
 			+ "<SkipChars>chr$(10)</SkipChars><MaxChars>20</MaxChars><StableCount>25</StableCount><UnstableCount>5</UnstableCount>"
-			+ (complete ? "<Graduation>" + (0.005).ToString() + "</Graduation>" : "") + "</StreamDefinition></WeightDefinition>";
+			+ (complete ? "<Graduation>0.005</Graduation>" : "") + "</StreamDefinition></WeightDefinition>";
 	}
 
 	[Fact]
@@ -76,6 +76,11 @@ public class LibraryTests
 		Assert.Contains("PRTXT QPackDate$\r", code);
 		Assert.Contains("PRTXT STR$(QBatch%)\r", code);
 		Assert.DoesNotContain("\"<", code);
+		// A tag that no replacement takes is left as it is.
+		string untaken = "PRTXT \"<useby>\"\rPRBAR \"<resetdata>\"\r";
+		System.Threading.Tasks.Task<string> parse = System.Threading.Tasks.Task.Run(() => new tagParser(untaken).getNewLabelstring());
+		Assert.True(parse.Wait(10000));
+		Assert.Equal(untaken, parse.Result);
 	}
 
 	[Fact]

@@ -150,6 +150,32 @@ public class ProgrammingTests
 	}
 
 	[Fact]
+	public void TheFilehandlerOpensWithoutASerialPort()
+	{
+		DesignerMain main = Start();
+		Timer close = new Timer();
+		Form shown = null;
+		try
+		{
+			close.Interval = 100;
+			close.Tick += delegate
+			{
+				if (csOptions.CurrentFilehandlerForm == null || !csOptions.CurrentFilehandlerForm.Visible) return;
+				shown = csOptions.CurrentFilehandlerForm;
+				shown.Close();
+			};
+			close.Start();
+			((Button)csOptions.CurrentProgrammingForm.Controls.Find("btFilehandler", true)[0]).PerformClick();
+			Assert.IsType<frmMainFile>(shown);
+		}
+		finally
+		{
+			close.Dispose();
+			Stop(main);
+		}
+	}
+
+	[Fact]
 	public void ARegistrySettingFallsBackToItsDefault()
 	{
 		string key = "test" + Guid.NewGuid().ToString("N");

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
@@ -144,6 +145,32 @@ public class SurfaceTests
 			s.Redo();
 			Assert.Equal(2, s.GraphicsList.Count);
 			Assert.IsType<DrawText>(s.GraphicsList[0]);
+			// A drawing after an undo takes the place of the undone step.
+			s.Undo();
+			s.Draw(DrawToolType.Line, 200, 200, 240, 240);
+			Assert.False(s.CanRedo);
+			s.Undo();
+			Assert.Equal(1, s.GraphicsList.Count);
+			s.Redo();
+			Assert.IsType<DrawLine>(s.GraphicsList[0]);
+		}
+	}
+
+	[Fact]
+	public void DrawingARotatedObjectGivesTheGraphicsBackAsItWas()
+	{
+		DrawObject[] objects = { new DrawEllipse(10, 10, 40, 20), new DrawText(10, 10, 60, 15, "Laks"), new DrawBarCode(10, 10, 100, 50) };
+		using (Bitmap bitmap = new Bitmap(200, 200))
+		using (Graphics g = Graphics.FromImage(bitmap))
+		{
+			g.TranslateTransform(5, 5);
+			foreach (DrawObject o in objects)
+			{
+				o.RotateLeft(g);
+				Assert.Equal(new float[] { 1, 0, 0, 1, 5, 5 }, g.Transform.Elements);
+				// A copy, as the undo history and the clipboard keep it, turns the same way.
+				Assert.Equal(90, ((DrawObject)o.Clone()).Angle);
+			}
 		}
 	}
 
@@ -262,5 +289,28 @@ public class SurfaceTests
 		Assert.Equal("BARTYPE \"EAN13\"\rBARHEIGHT 98\rPRPOS 800, 286\rDIR 1\rALIGN 1\rBARFONT \"Swiss 721 BT\",10,8,5,1,1 ON\rPRBAR \"123456789012\"\r", bar.PrinterCommands);
 		DrawRectangle box = new DrawRectangle(378, 189, 189, 189);
 		Assert.Equal("PRPOS 800,400\rDIR 1\rALIGN 1\rPRBOX 400,400,2\r", box.PrinterCommands);
+	}
+
+	[Fact]
+	public void PrinterCommandsSpellTheTextForThePrinterAndKeepWhatWasTyped()
+	{
+		CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+		System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("nb-NO");
+		try
+		{
+			DrawText text = new DrawText(378, 189, 80, 15, "Say \"hi\"");
+			text.TextFont = new Font(FontFamily.GenericSansSerif, 10.5f);
+			string code = text.PrinterCommands;
+			Assert.Contains("\",10.5\r", code);
+			Assert.EndsWith("\rPRTXT \"Say \"+CHR$(34)+\"hi\"+CHR$(34)+\"\"\r", code);
+			DrawBarCode bar = new DrawBarCode(378, 378, 100, 50);
+			bar.Text = "12345";
+			Assert.Contains("\rPRBAR \"123450000000\"\r", bar.PrinterCommands);
+			Assert.Equal("12345", bar.Text);
+		}
+		finally
+		{
+			System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+		}
 	}
 }

@@ -292,13 +292,13 @@ namespace Label.Designer.Controls
         }
 
         /// <summary>
-        /// Empties the history without adding a snapshot. Position 0 with a count of 0 makes
-        /// CanUndo and CanRedo both false until AddActionToHistory runs.
+        /// Empties the history without adding a snapshot. Position -1 with a count of 0 makes
+        /// CanUndo and CanRedo both false, and the next AddActionToHistory lands at index 0.
         /// </summary>
         public void NewHistory()
         {
             m_GraphicListCollection.Clear();
-            m_GraphicListCollectionPosition = 0;
+            m_GraphicListCollectionPosition = -1;
         }
 
 		#region Properties
@@ -593,7 +593,7 @@ namespace Label.Designer.Controls
                     // With the grid off, the new bitmap stays blank. This paint returns before the
                     // blit and the track line. Later paints find _Bitmap set and draw the blank
                     // bitmap plus the track line.
-                    if (! ShowGrid) return;
+                    if (! ShowGrid) { g.Dispose(); return; }
    
                     try
                     {
@@ -744,6 +744,7 @@ namespace Label.Designer.Controls
             if (_VerticalNumbers) sF.FormatFlags = sF.FormatFlags | System.Drawing.StringFormatFlags.DirectionVertical; //Flip Text 90 degree
 
             System.Drawing.SizeF SizeF=g.MeasureString(iValue.ToString(), this.Font, iSpaceAvaillable, sF);
+            sF.Dispose();
             System.Drawing.Point point;
             
             int iLeft=0;
@@ -797,12 +798,12 @@ namespace Label.Designer.Controls
 
         private void Line(Graphics g, int x1, int y1, int x2, int y2)
         {
-            g.DrawLine(new Pen(new SolidBrush(this.ForeColor)), x1, y1, x2, y2);
+            using (Pen pen = new Pen(this.ForeColor)) g.DrawLine(pen, x1, y1, x2, y2);
         }
 
         private void Line(Graphics g, int x1, int y1, int x2, int y2, Color color)
         {
-            g.DrawLine(new Pen(new SolidBrush(color)), x1, y1, x2, y2);
+            using (Pen pen = new Pen(color)) g.DrawLine(pen, x1, y1, x2, y2);
 
         }
        
@@ -1364,8 +1365,10 @@ namespace Label.Designer.Controls
             GraphicsList gl = graphicsList == null ? new GraphicsList() : (GraphicsList)this.graphicsList.Clone();
             gl.ClearEvent += new EventHandler(graphicsList_ClearEvent);
             gl.HistoryEvent += new EventHandler(graphicsList_HistoryEvent);
-            // The snapshot is always appended at the tail of the queue, and the position advances
-            // by one.
+            // After an undo, the redo steps past the position are dropped; the snapshot is then
+            // appended at the tail of the queue, and the position advances by one.
+            if (m_GraphicListCollectionPosition < m_GraphicListCollection.Count - 1)
+                m_GraphicListCollection = new Queue(new ArrayList(m_GraphicListCollection).GetRange(0, m_GraphicListCollectionPosition + 1));
             m_GraphicListCollection.Enqueue(gl);
             m_GraphicListCollectionPosition++;
         }

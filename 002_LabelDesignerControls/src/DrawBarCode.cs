@@ -45,23 +45,29 @@ namespace Label.Designer.Controls
 		}
 		public override void Draw (System.Drawing.Graphics g)
 		{
+			if (m_Matrix != null) m_Matrix.Dispose();
 			m_Matrix = new Matrix();
 			m_Matrix.RotateAt(rotationAngle,new Point(rectangle.X,rectangle.Y + rectangle.Height),MatrixOrder.Append);
-			g.Transform = m_Matrix;
+			// The rotation is added to the transform already on g, which is given back after drawing.
+			GraphicsState state = g.Save();
+			g.MultiplyTransform(m_Matrix);
             barCode.Height = rectangle.Height;
             barCode.Width = rectangle.Width;
 
             int height = GetNormalizedRectangle(Rectangle).Height;
             int width = GetNormalizedRectangle(Rectangle).Width;
 
-            if ((width != 0) & (height != 0)) _Bitmap = new Bitmap(width, height);
+            if ((width != 0) & (height != 0))
+            {
+                if (_Bitmap != null) _Bitmap.Dispose();
+                _Bitmap = new Bitmap(width, height);
+            }
 
             Graphics Save_g = Graphics.FromImage(_Bitmap);
 
             barCode.BarText = Text;
             barCode.BarType = BarType;
             barCode.ShowTextFont = TextFont;
-            barCode.DrawBarcode(Save_g);
             barCode.ShowText = BarcodeOption.Code;
 
             switch (TextAlign)
@@ -76,8 +82,11 @@ namespace Label.Designer.Controls
                     barCode.ShowTextPosition = ShowTextPosition.BottomRight;
                     break;
             }
+            barCode.DrawBarcode(Save_g);
+            Save_g.Dispose();
             
             g.DrawImage(_Bitmap, GetNormalizedRectangle(Rectangle));
+            g.Restore(state);
 			
 			
 		}
@@ -260,7 +269,7 @@ namespace Label.Designer.Controls
 		
 		public override bool IntersectsWith (Rectangle rectangle)
 		{
-			return Rectangle.IntersectsWith(rectangle);
+			return RotatedRectangle().IntersectsWith(rectangle);
 		}
 
 		
@@ -369,13 +378,15 @@ namespace Label.Designer.Controls
                 // convert Font
                 strFont = ConvertFont(barFont.Name);
 
+                // The code is filled out for the printer only; the text as typed is kept.
+                string code = barText;
                 if (barCode.BarType == BarcodeType.CodeEAN13)
                 {
-                    barText = barText.PadRight(12, '0');
+                    code = code.PadRight(12, '0');
                 }
                 else if (barCode.BarType == BarcodeType.CodeEAN13VektPris)
                 {
-                    if (barText.IndexOf("prefix>") < 0) barText = "000000000000";
+                    if (code.IndexOf("prefix>") < 0) code = "000000000000";
                 }
 
                 s += "BARTYPE \"" + GetBarcodeIntermecType(barType) + "\"";
@@ -396,7 +407,7 @@ namespace Label.Designer.Controls
                 s += "BARFONT \"" + strFont + "\",10,8,5,1,1 ON"; 
                 s += "\r";
 
-                s += "PRBAR \"" + barText + "\"" ;
+                s += "PRBAR \"" + code + "\"" ;
                 s += "\r";
                 
                 return s;

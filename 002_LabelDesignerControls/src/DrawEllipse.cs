@@ -26,12 +26,21 @@ namespace Label.Designer.Controls
 			// Rotation pivots on the top-left corner rather than the centre, so a 90-degree turn
 			// swings the ellipse around that corner.
 			m_Matrix.RotateAt(rotationAngle,new Point(Rectangle.X,Rectangle.Y),MatrixOrder.Append);
-			// This replaces any transform already on g, and it stays set after Draw returns.
-			g.Transform = m_Matrix;
+			// The rotation is added to the transform already on g, which is given back after drawing.
+			GraphicsState state = g.Save();
+			g.MultiplyTransform(m_Matrix);
 			// Normalizing lets a rectangle dragged up or left, with negative width or height,
 			// still draw.
 			g.DrawEllipse(pen, GetNormalizedRectangle(Rectangle));
+			g.Restore(state);
+			m_Matrix.Dispose();
 			pen.Dispose();
+		}
+		
+		public override int Angle
+		{
+			get { return rotationAngle; }
+			set { rotationAngle = value; }
 		}
 		
 		/// <summary>

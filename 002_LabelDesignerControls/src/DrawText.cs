@@ -216,9 +216,11 @@ public override string PrinterCommands
 				returnString = returnString + "\r";
 			
 				string strFont = TextFont.Name;
-				returnString = returnString + "FONT " + "\"" + ConvertFont(strFont,TextFont.Style.ToString()) + "\"," + TextFont.Size.ToString() ;
+				// The size takes a decimal point, as a comma would start another argument.
+				returnString = returnString + "FONT " + "\"" + ConvertFont(strFont,TextFont.Style.ToString()) + "\"," + TextFont.Size.ToString(CultureInfo.InvariantCulture) ;
 				returnString = returnString + "\r";
-				returnString = returnString + "PRTXT " + "\"" + Text + "\"";
+				// A quote in the text would end the string, so it is printed as CHR$(34).
+				returnString = returnString + "PRTXT " + "\"" + Text.Replace("\"", "\"+CHR$(34)+\"") + "\"";
 				returnString = returnString + "\r";
 				return returnString;
 			}
@@ -283,21 +285,26 @@ public override string PrinterCommands
 			
 			// Rotation pivots on the bottom-left corner. The matrix is kept for RotatedRectangle,
 			// so handles and hit tests follow the angle of the last Draw.
+			if (m_Matrix != null) m_Matrix.Dispose();
 			m_Matrix =new System.Drawing.Drawing2D.Matrix(); 
 			m_Matrix.RotateAt(rotationAngle,new Point(rectangle.X,rectangle.Y+rectangle.Height),MatrixOrder.Append);
             	
-			// This replaces any transform already set on g, and g keeps the rotation after Draw
-			// returns.
-			g.Transform =  m_Matrix;
+			// The rotation is added to the transform already set on g, which is given back after
+			// drawing.
+			GraphicsState state = g.Save();
+			g.MultiplyTransform(m_Matrix);
 
 		
-			g.DrawString(Text, TextFont, new SolidBrush(Color), GetNormalizedRectangle(Rectangle), strfmt);
+			using (SolidBrush brush = new SolidBrush(Color)) g.DrawString(Text, TextFont, brush, GetNormalizedRectangle(Rectangle), strfmt);
 
 
 			Pen pen = new Pen(Color.LightGray,1);
 			pen.DashStyle = DashStyle.Dot;
 
 			g.DrawRectangle(pen, rectangle);
+			g.Restore(state);
+			pen.Dispose();
+			strfmt.Dispose();
 		}
 
 		/// <summary>
@@ -616,17 +623,18 @@ public override string PrinterCommands
 
 					case 5:
 					// At rotated angles only the width changes. The drag along the text axis is
-					// mapped back to the right edge. At 90°, left 10, top 50 and point.Y 130 give
-					// right 90, width 80.
-					right = point.Y - top + left;
+					// mapped back to the right edge. At 90° the text starts at the pivot, one
+					// height below the top: left 10, top 50, height 15 and point.Y 145 give right
+					// 90, width 80.
+					right = point.Y - top - rectangle.Height + left;
 					break;
 
 					case 6:
-					right = point.Y - top + left;
+					right = point.Y - top - rectangle.Height + left;
 					break;
 
 					case 7:
-					right = point.Y - top + left;
+					right = point.Y - top - rectangle.Height + left;
 					break;
 
 					case 8:
@@ -675,16 +683,17 @@ public override string PrinterCommands
 				switch (handleNumber)
 				{
 					case 1:
-				// At 270°, top 200, left 10 and point.Y 120 give right 90, width 80.
-				right = top + left - point.Y ;
+				// At 270° the text runs up from the pivot, one height below the top: top 200,
+				// height 15, left 10 and point.Y 135 give right 90, width 80.
+				right = top + rectangle.Height + left - point.Y ;
 					break;
 
 					case 2:
-					right = top + left - point.Y ;
+					right = top + rectangle.Height + left - point.Y ;
 					break;
 
 					case 3:
-					right = top + left - point.Y ;
+					right = top + rectangle.Height + left - point.Y ;
 					break;
 
 					case 4:
@@ -714,9 +723,9 @@ public override string PrinterCommands
 
 		public override bool IntersectsWith(Rectangle rectangle)
 		{
-			// This tests the unrotated box, not RotatedRectangle(). Here rectangle is the
-			// parameter, which hides the field.
-			return Rectangle.IntersectsWith(rectangle);
+			// The rotated box is tested, as on screen. Here rectangle is the parameter, which
+			// hides the field.
+			return RotatedRectangle().IntersectsWith(rectangle);
 		}
 
 		public override void Move(int deltaX, int deltaY)

@@ -11,6 +11,7 @@ namespace Label.Designer.Controls
     public class csOptions
     {
         private static string labelunit = "Centimetres";
+        private static string printertype = "";
         private static double labelwidth = 10.4;
         private static double labelheight = 15;
         private static int comport = 1;
@@ -127,14 +128,10 @@ namespace Label.Designer.Controls
             set { comport = value; }
         }
 
-        /// <summary>
-        /// Reads and writes the same field as Labelunit, so assigning a printer type also changes
-        /// the label unit, and the reverse.
-        /// </summary>
         public static string PrinterType
         {
-            get { return labelunit; }
-            set { labelunit = value; }
+            get { return printertype; }
+            set { printertype = value; }
         }
 
         public static string Labelunit

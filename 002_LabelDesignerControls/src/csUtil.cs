@@ -48,6 +48,7 @@ namespace Label.Designer.Controls
                 process.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
                 process.Start();
                 process.WaitForExit();
+                process.Dispose();
                 logwriter("successfully converted");
                 return true;
             }

@@ -1461,7 +1461,7 @@ namespace Label_Designer
 		private void btBrowseFolders_Click(object sender, System.EventArgs e)
 		{
 			btPrintAlone.Visible=false;
-			folderBrowserDialog1.ShowDialog();
+			if(folderBrowserDialog1.ShowDialog()!=DialogResult.OK) return;
 			Console.WriteLine("mappe "+folderBrowserDialog1.SelectedPath.ToString());
 			
 			txtCurrentFolder.Text=folderBrowserDialog1.SelectedPath.ToString();
@@ -1667,7 +1667,7 @@ namespace Label_Designer
 					saveFileDialog1.ShowDialog();
 				else
 				{
-					saveProgramFile(txtProgram.Text);
+					if(saveProgramFile(txtProgram.Text))
 					System.Windows.Forms.MessageBox.Show("Program successfully saved");
 				}
 			}
@@ -1678,8 +1678,8 @@ namespace Label_Designer
 		private void saveFileDialog1_FileOk(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			txtProgram.Text=saveFileDialog1.FileName;
-			saveProgramFile(txtProgram.Text);
 			newProgram=false;
+			if(saveProgramFile(txtProgram.Text))
 			System.Windows.Forms.MessageBox.Show("Program successfully saved");
 		}
 
@@ -1723,9 +1723,9 @@ namespace Label_Designer
 
 		/// <summary>
 		/// One line for each slot. Empty slots are written as blank lines so the slot positions
-		/// survive a reload.
+		/// survive a reload. False, after a message, when the file could not be written.
 		/// </summary>
-		private void saveProgramFile(string filename)
+		private bool saveProgramFile(string filename)
 		{			
 			System.IO.StreamWriter streamout = null;
 
@@ -1744,12 +1744,15 @@ namespace Label_Designer
 				}
 
 				streamout.Close();
+				return true;
 			}
 			catch (Exception ex)
 			{
 				Console.WriteLine("saveProgramFile: " +ex.Message);
+				System.Windows.Forms.MessageBox.Show("Could not save the program: "+ex.Message);
 				if(streamout!=null)
 					streamout.Close();
+				return false;
 			}
 			finally
 			{
@@ -1858,6 +1861,7 @@ namespace Label_Designer
 		// MiniT reports received text through ShowMsg. The baud rate defaults to 9600 unless a
 		// rate is selected.
 		MiniT = new miniterminal(myDelegate);
+		MiniT.ComSettings.port = cbComport2.Text;
 		MiniT.ComSettings.baudRate=9600;
 		if(cbBaudrate.Text!="")
 		MiniT.ComSettings.baudRate=Convert.ToInt32(cbBaudrate.Text);
@@ -1901,7 +1905,7 @@ namespace Label_Designer
 			if(serialConnection1.IsOpen)
 				serialConnection1.Close();
 
-			if(MiniT.Online)
+			if(MiniT!=null && MiniT.Online)
 			MiniT.Close();
 		}
 
@@ -1926,6 +1930,7 @@ namespace Label_Designer
 			btTestPrinter.Enabled=false;
 			lsFeedback.Items.Clear();		//Clear display
 			lsFeedback.Items.Add("Tester printer på "+MiniT.ComSettings.port+" med baudrate "+ MiniT.ComSettings.baudRate);
+			timeCounter=0;
 			timer1.Enabled=true;			
 
 			if(MiniT.Open())
@@ -2006,8 +2011,7 @@ namespace Label_Designer
 				UpdateRxString myDelegate;
 				myDelegate = new UpdateRxString(addToFeedback);
 				this.Invoke(myDelegate, new object[] { "PRINTER ER OK!" });
-				timer1.Enabled = false;
-				btTestPrinter.Enabled=true;
+				this.Invoke(new MethodInvoker(delegate { timer1.Enabled = false; btTestPrinter.Enabled=true; }));
 			}
 			else
 			{
@@ -2496,6 +2500,8 @@ namespace Label_Designer
 			{
 						MiniT.Close();
 						MiniT.Dispose();
+						// A new terminal takes the place of the disposed one.
+						MiniTermInit();
 			}
 			}
 		}
@@ -2961,8 +2967,9 @@ namespace Label_Designer
 			return startC;
 		}
 		/// <summary>
-		/// Returns true once the command has been written, not when the printer confirms. The
-		/// confirmation arrives later through DataAvailable.
+		/// Returns true once the command has been written, not when the printer confirms, and
+		/// false when the port could not be opened or written. The confirmation arrives later
+		/// through DataAvailable.
 		/// </summary>
 		public bool setInProgramMode()
 		{
@@ -2973,7 +2980,7 @@ namespace Label_Designer
 				sendCommandToPrinter(command);
 				csUtil u = new csUtil();
 				u.logwriter("setInProgramMode sending initcommand for programming mode!");
-				return true;
+				return serialConnection1.IsOpen;
 			}
 			catch(Exception e)
 			{

@@ -30,7 +30,7 @@ namespace Label_Designer
 
 			if(newLabel)
 			{
-				cmbScaleMode.SelectedIndex  = (int)config.ScaleMode;
+				ScaleMode                   = config.ScaleMode;
 				this.Height                 = config.Height;
 				this.Width                  = config.Width;
 			}
@@ -174,8 +174,8 @@ namespace Label_Designer
 
 
 		/// <summary>
-		/// Copies the typed size into csOptions when OK is pressed. The dots become commas before
-		/// parsing, so the numbers are read with a comma decimal separator; "5.00" is read as 5.
+		/// Copies the typed size into csOptions when OK is pressed; "5.00" is read as 5. A size
+		/// that is not a number keeps the dialog open.
 		/// </summary>
 		private void btnOK_Click(object sender, System.EventArgs e)
 		{
@@ -185,11 +185,28 @@ namespace Label_Designer
 		  h = txtHeight.Text;
 		  w = txtWidth.Text;
 
-		  h = h.Replace('.', ',');
-		  w = w.Replace('.', ',');
+			try
+			{
+				double height = ReadSize(h);
+				Label.Designer.Controls.csOptions.Labelwidth = ReadSize(w);
+				Label.Designer.Controls.csOptions.Labelheight = height;
+			}
+			catch (FormatException)
+			{
+				System.Windows.Forms.MessageBox.Show("Width and height must be numbers!");
+				this.DialogResult = DialogResult.None;
+			}
+		}
 
-			Label.Designer.Controls.csOptions.Labelheight =  Convert.ToDouble(h); 
-			Label.Designer.Controls.csOptions.Labelwidth = Convert.ToDouble(w);
+		/// <summary>
+		/// Reads a size in the current culture. A dot is read as the decimal separator too, unless
+		/// the culture groups thousands with it.
+		/// </summary>
+		private static double ReadSize(string text)
+		{
+			System.Globalization.NumberFormatInfo format = System.Globalization.NumberFormatInfo.CurrentInfo;
+			if (format.NumberGroupSeparator != ".") text = text.Replace(".", format.NumberDecimalSeparator);
+			return Convert.ToDouble(text);
 		}
 
 		public Label.Designer.Controls.ScaleMode ScaleMode
@@ -211,16 +228,15 @@ namespace Label_Designer
 
 		public double Width
 		{
-				// Parses with the same dot-to-comma rule as btnOK_Click. Text that does not parse
-				// throws here, since nothing is caught.
+				// Parses with the same rule as btnOK_Click. Text that does not parse throws here,
+				// since nothing is caught.
 				get 
 			{
                     double width=0;
                     string w;
                    
                     w = txtWidth.Text;
-                    w = w.Replace('.', ',');
-                    width = Convert.ToDouble(w); 
+                    width = ReadSize(w); 
                     return width;
         }
       set 
@@ -255,8 +271,7 @@ namespace Label_Designer
                 double height = 0;
                 string h;
                 h = txtHeight.Text;
-                h = h.Replace('.', ',');
-                height = Convert.ToDouble(h);
+                height = ReadSize(h);
                 return height;
 			}
 

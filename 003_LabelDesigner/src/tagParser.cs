@@ -176,9 +176,10 @@ namespace Label_Designer
 		}
 
         /// <summary>
-        /// Runs every replacement again until one pass finds no tag left. A replacement whose
-        /// output still held its own tag would never end the loop. Several checks use IndexOf &gt;
-        /// 0, so a tag at the very first character is not replaced by them.
+        /// Runs every replacement again until one pass changes nothing. A tag that no
+        /// replacement takes, such as a reset or use-by tag away from "PRTXT " or the use-by tag
+        /// without its day count, is left as it is. Several checks use IndexOf &gt; 0, so a tag at
+        /// the very first character is not replaced by them.
         /// </summary>
         private string replaceTag(string tmp)
         {
@@ -187,6 +188,7 @@ namespace Label_Designer
             do
             {
                 bool wait=false;
+                string before=tmp;
 		
                 
                 if(sss.IndexOf(PRODUCTNR)>0)
@@ -222,8 +224,7 @@ namespace Label_Designer
                 if(sss.IndexOf(RESETDATA)>0)
                 {
 					// Replaces the whole print command with an assignment line, not just the tag.
-					// A reset tag that does not follow "PRTXT " matches the check on every pass
-					// and never gets replaced.
+					// A reset tag that does not follow "PRTXT " is not replaced.
 					sss=tmp.Replace(TAG+" "+RESETDATA,CODERESETDATA+"\r");
 					tmp=sss;
 					wait=true;
@@ -388,7 +389,7 @@ namespace Label_Designer
 				}
                 
                 // hvis vi har haft noget sðÍ er vi ikke i_m_rk endnuß!
-                if(wait)
+                if(wait && tmp!=before)
                     wait=false;
                 else
                     break;

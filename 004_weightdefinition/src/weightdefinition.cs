@@ -282,7 +282,8 @@ namespace weightdefinition
 					mydef.Maxchars = System.Convert.ToInt32(streamdef[0].ChildNodes[5].InnerText);
 					mydef.StableCount = System.Convert.ToInt32(streamdef[0].ChildNodes[6].InnerText);
 					mydef.UnstableCount = System.Convert.ToInt32(streamdef[0].ChildNodes[7].InnerText);
-					mydef.Graduation = System.Convert.ToDouble(streamdef[0].ChildNodes[8].InnerText);
+					// A decimal point or comma is read the same in every culture.
+					mydef.Graduation = System.Convert.ToDouble(streamdef[0].ChildNodes[8].InnerText.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
 					util.logwriter("WeightDefs: " + mydef.Weightname + " is ok!");
 					
 					weightdefs.Add(mydef);
