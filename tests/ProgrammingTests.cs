@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Label.Designer.Controls;
 using Label.Designer.Manager;
@@ -8,8 +10,8 @@ using Label_Designer;
 using Xunit;
 using csManageRegistry = Label_Designer.csManageRegistry;
 
-// P3 and D7: the printer program that the Printer Programming window builds through the
-// designer, and the registry settings it keeps.
+// P3, P6, P7 and D7: the printer program that the Printer Programming window builds through the
+// designer, the file handler, the printer test, and the registry settings the window keeps.
 public class ProgrammingTests
 {
 	static string SaveLabel(string folder, string name, params string[] texts)
@@ -31,15 +33,18 @@ public class ProgrammingTests
 	/// opens it.
 	/// </summary>
 	static readonly string[] settings = { "pincode", "4321", "lbnamestartpos", "2", "weightmodel", "0" };
-	static string[] saved = new string[settings.Length];
+	static Hashtable saved = new Hashtable();
 
-	static DesignerMain Start()
+	static DesignerMain Start(params string[] more)
 	{
+		Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey("Software\\RunLabel");
+		saved.Clear();
+		foreach (string name in key.GetValueNames())
+			saved[name] = key.GetValue(name);
 		for (int i = 0; i < settings.Length; i += 2)
-		{
-			saved[i] = csManageRegistry.loadSettingsFromRegistry(settings[i], null);
 			csManageRegistry.saveSettingsToRegistry(settings[i], settings[i + 1]);
-		}
+		for (int i = 0; i < more.Length; i += 2)
+			csManageRegistry.saveSettingsToRegistry(more[i], more[i + 1]);
 		DesignerMain main = new DesignerMain();
 		main.Show();
 		main.Menu.MenuItems[0].MenuItems[5].PerformClick();
@@ -49,16 +54,15 @@ public class ProgrammingTests
 
 	static void Stop(DesignerMain main)
 	{
-		csOptions.CurrentProgrammingForm.Dispose();
-		csOptions.CurrentProgrammingForm = null;
+		// Closed as the user closes it, which also lets go of the serial line.
+		csOptions.CurrentProgrammingForm.Close();
 		main.Dispose();
-		// The settings that the test wrote give way to the user's own again.
+		// The settings that the test and the window wrote give way to the user's own again.
 		Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey("Software\\RunLabel");
-		for (int i = 0; i < settings.Length; i += 2)
-		{
-			if (saved[i] == null) key.DeleteValue(settings[i], false);
-			else key.SetValue(settings[i], saved[i]);
-		}
+		foreach (string name in key.GetValueNames())
+			if (!saved.ContainsKey(name)) key.DeleteValue(name);
+		foreach (DictionaryEntry e in saved)
+			key.SetValue((string)e.Key, e.Value);
 	}
 
 	[Fact]
@@ -137,9 +141,10 @@ public class ProgrammingTests
 				if (dpi == null) key.DeleteValue("dpi", false);
 				else key.SetValue("dpi", dpi);
 				DesignerMain main = Start();
+				string stored = csManageRegistry.loadSettingsFromRegistry("dpi");
 				Stop(main);
 				Assert.Equal(dpi == null ? 203 : 300, csOptions.Dpi);
-				Assert.Equal(dpi ?? "203", csManageRegistry.loadSettingsFromRegistry("dpi"));
+				Assert.Equal(dpi ?? "203", stored);
 			}
 		}
 		finally
@@ -172,6 +177,43 @@ public class ProgrammingTests
 		{
 			close.Dispose();
 			Stop(main);
+		}
+	}
+
+	[Fact]
+	public void TestPrinterAsksThePrinterOnTheSavedPort()
+	{
+		// The printer stand-in on COM2, the port that the window has saved.
+		string device = Path.Combine(Path.GetTempPath(), "ttyPRN" + Guid.NewGuid().ToString("N"));
+		ProcessStartInfo start = new ProcessStartInfo("bash", "\"" + Path.Combine(Application.StartupPath, "../../stubs/printer/start.sh") + "\" \"" + device + "-files\" \"" + device + "\"");
+		start.UseShellExecute = false;
+		start.RedirectStandardOutput = true;
+		start.RedirectStandardError = true;
+		Process printer = Process.Start(start);
+		DesignerMain main = null;
+		try
+		{
+			for (int i = 0; i < 100 && !File.Exists(device); i++) System.Threading.Thread.Sleep(50);
+			Environment.SetEnvironmentVariable("COM2", device);
+			main = Start("comport", "COM2");
+			ListBox feedback = (ListBox)csOptions.CurrentProgrammingForm.Controls.Find("lsFeedback", true)[0];
+			((TabControl)csOptions.CurrentProgrammingForm.Controls.Find("tabControl1", true)[0]).SelectedIndex = 2;
+			((Button)csOptions.CurrentProgrammingForm.Controls.Find("btTestPrinter", true)[0]).PerformClick();
+			// The last answer is that to the boot version query.
+			for (int i = 0; i < 500 && !feedback.Items.Contains("1.00"); i++)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+			Assert.StartsWith("Tester printer på COM2 ", (string)feedback.Items[0]);
+			Assert.Contains("PRINTER ER OK!", feedback.Items.Cast<string>());
+		}
+		finally
+		{
+			if (main != null) Stop(main);
+			Environment.SetEnvironmentVariable("COM2", null);
+			printer.Kill();
+			Directory.Delete(device + "-files", true);
 		}
 	}
 
