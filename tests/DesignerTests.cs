@@ -6,7 +6,7 @@ using Label.Designer.Controls;
 using Label_Designer;
 using Xunit;
 
-// D1 to D6 through the main window as Main creates it.
+// Drawing, editing, saving and opening labels through the main window as Main creates it.
 public class DesignerTests
 {
 	/// <summary>

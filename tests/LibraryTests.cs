@@ -5,7 +5,7 @@ using Label_Designer;
 using weightdefinition;
 using Xunit;
 
-// L1 to L4: the library calls, through the real classes.
+// The library calls (weight types, applicator, printer code, utilities), through the real classes.
 public class LibraryTests
 {
 	static string TempDir()

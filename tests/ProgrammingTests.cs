@@ -10,7 +10,7 @@ using Label_Designer;
 using Xunit;
 using csManageRegistry = Label_Designer.csManageRegistry;
 
-// P3, P6, P7 and D7: the printer program that the Printer Programming window builds through the
+// The printer program that the Printer Programming window builds through the
 // designer, the file handler, the printer test, and the registry settings the window keeps.
 public class ProgrammingTests
 {
