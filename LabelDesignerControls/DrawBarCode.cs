@@ -63,7 +63,7 @@ namespace Label.Designer.Controls
                 _Bitmap = new Bitmap(width, height);
             }
 
-            Graphics Save_g = Graphics.FromImage(_Bitmap);
+            Graphics bitmapGraphics = Graphics.FromImage(_Bitmap);
 
             barCode.BarText = Text;
             barCode.BarType = BarType;
@@ -82,8 +82,8 @@ namespace Label.Designer.Controls
                     barCode.ShowTextPosition = ShowTextPosition.BottomRight;
                     break;
             }
-            barCode.DrawBarcode(Save_g);
-            Save_g.Dispose();
+            barCode.DrawBarcode(bitmapGraphics);
+            bitmapGraphics.Dispose();
             
             g.DrawImage(_Bitmap, GetNormalizedRectangle(Rectangle));
             g.Restore(state);
@@ -321,7 +321,7 @@ namespace Label.Designer.Controls
 				barText = value;
 			}
 		}
-		int DPI = 80;
+		int dotsPerCm = 80;
         public override string PrinterCommands
         {
             get
@@ -346,30 +346,30 @@ namespace Label.Designer.Controls
                         break;
                 }
                 // 0:Normal, 90:90degrees, 180:180degrees, 270:270degrees
-                if (csOptions.Dpi == 200) DPI = 78;
-                if (csOptions.Dpi == 203) DPI = 80;
-                if (csOptions.Dpi == 300) DPI = 118;
-               double PrintSpeed = csOptions.Soff;
-               int IPLGeo = 0;
-               if (csOptions.Labelunit == "Centimetres") IPLGeo = Convert.ToInt32(csOptions.Labelheight * DPI);
+                if (csOptions.Dpi == 200) dotsPerCm = 78;
+                if (csOptions.Dpi == 203) dotsPerCm = 80;
+                if (csOptions.Dpi == 300) dotsPerCm = 118;
+               double soff = csOptions.Soff;
+               int yoffset = 0;
+               if (csOptions.Labelunit == "Centimetres") yoffset = Convert.ToInt32(csOptions.Labelheight * dotsPerCm);
                
                // Height of Barcode
                double Hgt = Convert.ToDouble(rectangle.Height);
-               double Pos = Hgt / PrintSpeed;
-               Pos = Pos * DPI;
+               double Pos = Hgt / soff;
+               Pos = Pos * dotsPerCm;
                int Height = Convert.ToInt32(Pos);
                Height -= (int)barFont.Size;
 
                // Position of Barcode
                 double Position = Convert.ToDouble(rectangle.Top  +  rectangle.Height);
-                Position = Position / PrintSpeed * DPI;
+                Position = Position / soff * dotsPerCm;
                 int PosY = Convert.ToInt32(Position);
 
                 if (rotation == 1) PosY += (int)barFont.Size;
 
                
                 double PositionX = Convert.ToDouble(rectangle.Left);
-                PositionX = PositionX / PrintSpeed * DPI;
+                PositionX = PositionX / soff * dotsPerCm;
                 int PosX = Convert.ToInt32(PositionX);
 
                 if (rotation == 4) PosX += (int)barFont.Size;
@@ -395,7 +395,7 @@ namespace Label.Designer.Controls
 
                 s += "BARHEIGHT " + Height; 
                 s += "\r";
-                s += "PRPOS " + PosX + ", " + (IPLGeo - PosY);
+                s += "PRPOS " + PosX + ", " + (yoffset - PosY);
                 s += "\r";
                 s += "DIR " + rotation;
                 s += "\r";

@@ -27,7 +27,7 @@ namespace Label.Designer.Controls
 
 		System.Drawing.Drawing2D.Matrix m_Matrix;
 
-		private int DPI = 80;
+		private int dotsPerCm = 80;
 
 
 
@@ -168,31 +168,31 @@ public override string PrinterCommands
 
 			   /// Adjust coords for difference in printer and designer
 
-				if (csOptions.Dpi == 200) DPI = 78;
-				// Only 200, 203 and 300 change DPI. Any other csOptions.Dpi keeps the value left
+				if (csOptions.Dpi == 200) dotsPerCm = 78;
+				// Only 200, 203 and 300 change dotsPerCm. Any other csOptions.Dpi keeps the value left
 				// by an earlier call, which starts at 80.
-				if (csOptions.Dpi == 203) DPI = 80;
-				if (csOptions.Dpi == 300) DPI = 118;
+				if (csOptions.Dpi == 203) dotsPerCm = 80;
+				if (csOptions.Dpi == 300) dotsPerCm = 118;
 				
 				double soff = csOptions.Soff;
 
                 int yoffset = 0;
 
-				if (csOptions.Labelunit == "Centimetres") yoffset = Convert.ToInt32(csOptions.Labelheight * DPI);
+				if (csOptions.Labelunit == "Centimetres") yoffset = Convert.ToInt32(csOptions.Labelheight * dotsPerCm);
 				
 				// Every case above sets y to Top + Height + offset, so taking Height away leaves
 				// Top + offset, and then the font size in points is added. Example: Top 20, Height
 				// 15, Center at 0° gives y 35, and a 10 pt font then makes yDbl 30.
 				double yDbl = Convert.ToDouble(y - rectangle.Height + TextFont.SizeInPoints);
 				
-				// Designer units are divided by soff and multiplied by DPI. With yDbl 30, soff 2
-				// and DPI 80 the result is 1200. A soff of zero makes the double infinite, and
+				// Designer units are divided by soff and multiplied by dotsPerCm. With yDbl 30, soff 2
+				// and dotsPerCm 80 the result is 1200. A soff of zero makes the double infinite, and
 				// Convert.ToInt32 throws OverflowException.
-				yDbl = yDbl / soff * DPI;
+				yDbl = yDbl / soff * dotsPerCm;
 				int yPos = Convert.ToInt32(yDbl);
 				
 				double xDbl = Convert.ToDouble(x);
-				xDbl = xDbl / soff * DPI;
+				xDbl = xDbl / soff * dotsPerCm;
 
 				int xPos = Convert.ToInt32(xDbl);
 
