@@ -36,7 +36,7 @@ namespace Label_Designer
             StreamWriter outs = null;
             // Stays null if no installed encoding reports code page 1252, and the StreamWriter
             // below then throws into the catch.
-            System.Text.Encoding cp1251Encoding = null;
+            System.Text.Encoding cp1252Encoding = null;
 
             // Find the code page encoding
             foreach (var e in System.Text.Encoding.GetEncodings())
@@ -44,7 +44,7 @@ namespace Label_Designer
                 System.Text.Encoding enc = e.GetEncoding();
                 if (enc.CodePage == 1252)
                 {
-                    cp1251Encoding = enc;
+                    cp1252Encoding = enc;
                     break;
                 }
             }
@@ -53,10 +53,9 @@ namespace Label_Designer
             {
                 // Each "\r" becomes "\r\n", so "a\rb" is written as "a\r\nb" and an existing
                 // "\r\n" becomes "\r\n\n".
-                String s2 = s.Replace("\r", "\r\n");
-                s = s2;
+                s = s.Replace("\r", "\r\n");
                 // false overwrites any existing file of that name.
-                outs = new StreamWriter(filepath, false, cp1251Encoding);
+                outs = new StreamWriter(filepath, false, cp1252Encoding);
                 
                 outs.Write(s);
                 outs.Close();
@@ -162,9 +161,9 @@ namespace Label_Designer
                 try
                 {
                     outs = new StreamWriter(filepath, true, System.Text.Encoding.Default);
-                    outs.WriteLine(logstring + " Message: " + ex.Message.ToString());
+                    outs.WriteLine(logstring + " Message: " + ex.Message);
                     outs.Close();
-                    Console.WriteLine("[log] " + logstring + " Message: " + ex.Message.ToString());
+                    Console.WriteLine("[log] " + logstring + " Message: " + ex.Message);
                 }
                 catch (Exception x)
                 {
@@ -183,7 +182,7 @@ namespace Label_Designer
             }
             else
             {
-                Console.WriteLine("[log] " + ltekst + " Message: " + ex.Message.ToString());
+                Console.WriteLine("[log] " + ltekst + " Message: " + ex.Message);
             }
 
 
