@@ -1418,9 +1418,9 @@ namespace Label_Designer
 				}
 			
 
-			txtIpAddress.Text=(string)csManageRegistry.loadSettingsFromRegistry("ftpIpAddress");
-			txtUsername.Text=csManageRegistry.loadSettingsFromRegistry("ftpUsername","user").ToString();
-			txtPassword.Text=csManageRegistry.loadSettingsFromRegistry("ftpPassword","").ToString();
+			txtIpAddress.Text=csManageRegistry.loadSettingsFromRegistry("ftpIpAddress");
+			txtUsername.Text=csManageRegistry.loadSettingsFromRegistry("ftpUsername","user");
+			txtPassword.Text=csManageRegistry.loadSettingsFromRegistry("ftpPassword","");
 			}catch{}
 			initMapLabelsList();
 			cbPrinters.SelectedIndex=0;
@@ -1462,9 +1462,9 @@ namespace Label_Designer
 		{
 			btPrintAlone.Visible=false;
 			if(folderBrowserDialog1.ShowDialog()!=DialogResult.OK) return;
-			Console.WriteLine("mappe "+folderBrowserDialog1.SelectedPath.ToString());
+			Console.WriteLine("mappe "+folderBrowserDialog1.SelectedPath);
 			
-			txtCurrentFolder.Text=folderBrowserDialog1.SelectedPath.ToString();
+			txtCurrentFolder.Text=folderBrowserDialog1.SelectedPath;
 		}
 
 		/// <summary>
@@ -1587,25 +1587,24 @@ namespace Label_Designer
 				string [] fileEntries = Directory.GetFiles(folder,"*.lds*");
 				foreach(string filename in fileEntries)
 				{
-					string bf = filename.ToString();
 					// Takes the file name, for example "C:\a\X.lds" gives "X.lds".
-					string rf = Path.GetFileName(bf);
+					string rf = Path.GetFileName(filename);
 
 					//if file is a sumlabel, sort differently..
 					if(rf.Substring(0,3) == "SUM")
 					{
-						sumlabelist.Add(bf);
+						sumlabelist.Add(filename);
 						lsLayouts.Items.Add(rf);
 					}
 					else
 					{
 						lsLayouts.Items.Add(rf);
-						labelList.Add(bf);
+						labelList.Add(filename);
 					}
 
 					dbg=rf;
 					u.logwriter(dbg);
-					dbg=bf;
+					dbg=filename;
 					u.logwriter(dbg);
 				}
 			}
@@ -1715,7 +1714,7 @@ namespace Label_Designer
 		{
 			lsPrinterMap.Items.Clear();
 
-			for(int i=0;i<10;i++)
+			for(int i=0;i<labelsInPrinter.Length;i++)
 			{
 				
 			}
@@ -1809,7 +1808,7 @@ namespace Label_Designer
 		private void initMapLabelsList()
 		{
 			lsPrinterMap.Items.Clear();
-			for(int i=0;i<10;i++)
+			for(int i=0;i<labelsInPrinter.Length;i++)
 			{
 				lsPrinterMap.Items.Add((i+1).ToString()+":");
 			}

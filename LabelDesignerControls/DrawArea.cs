@@ -215,7 +215,7 @@ namespace Label.Designer.Controls
 
                     // The track position is the offset along the orientation axis, in client
                     // pixels.
-                    ChangeMousePosition((int) this.Orientation==(int) Orientation.Horizontal ? iLeft : iTop);
+                    ChangeMousePosition(this.Orientation==Orientation.Horizontal ? iLeft : iTop);
 
                     HVE=new HooverValueEventArgs(CalculateValue(_iMousePosition));
                 }
@@ -534,7 +534,7 @@ namespace Label.Designer.Controls
         {
             if (iOffset < 0) 
                 return 0; //-1 represent the fact of the mouse being out side the control, viewpoint = model
-            double nWork=((double) iOffset - (double) Start()) / _Scale * _iMajorInterval;
+            double nWork=((double) iOffset - Start()) / _Scale * _iMajorInterval;
             return nWork + _StartValue;
         }
 
@@ -999,24 +999,24 @@ namespace Label.Designer.Controls
 			tools = new Tool[17];
             // Indices must match the DrawToolType values, because handlers call
             // tools[(int)activeTool].
-            tools[0] = new ToolPointer();
-            tools[1] = new ToolText();
-            tools[2] = new ToolRectangle();
-            tools[3] = new ToolEllipse();
-            tools[4] = new ToolLine();
-            tools[5] = new ToolPolygon();
-            tools[6] = new ToolBarCode();
-            tools[7] = new ToolImage();
+            tools[(int)DrawToolType.Pointer] = new ToolPointer();
+            tools[(int)DrawToolType.Text] = new ToolText();
+            tools[(int)DrawToolType.Rectangle] = new ToolRectangle();
+            tools[(int)DrawToolType.Ellipse] = new ToolEllipse();
+            tools[(int)DrawToolType.Line] = new ToolLine();
+            tools[(int)DrawToolType.Polygon] = new ToolPolygon();
+            tools[(int)DrawToolType.BarCode] = new ToolBarCode();
+            tools[(int)DrawToolType.Image] = new ToolImage();
 			// The numbers 1 to 9 follow the tag order listed above, from [8] through [16].
-			tools[8] = new ToolVar(PACKDATE, 1);
-			tools[9] = new ToolVar(PRICE, 2);
-			tools[10] = new ToolVar(USEBY, 3);
-			tools[11] = new ToolVar(BATCH, 4);
-			tools[12] = new ToolVar(PRODREF, 5);
-			tools[13] = new ToolVar(SUMPRICE, 6);
-			tools[14] = new ToolVar(WEIGHT, 7);
-			tools[15] = new ToolVar(HIDEPRICE, 8);
-			tools[16] = new ToolVar(PICTURE, 9);
+			tools[(int)DrawToolType.PackDate] = new ToolVar(PACKDATE, 1);
+			tools[(int)DrawToolType.Price] = new ToolVar(PRICE, 2);
+			tools[(int)DrawToolType.UseBy] = new ToolVar(USEBY, 3);
+			tools[(int)DrawToolType.Serial] = new ToolVar(BATCH, 4);
+			tools[(int)DrawToolType.ProdRef] = new ToolVar(PRODREF, 5);
+			tools[(int)DrawToolType.SumPrice] = new ToolVar(SUMPRICE, 6);
+			tools[(int)DrawToolType.Weight] = new ToolVar(WEIGHT, 7);
+			tools[(int)DrawToolType.NotVisiblePrice] = new ToolVar(HIDEPRICE, 8);
+			tools[(int)DrawToolType.Picture] = new ToolVar(PICTURE, 9);
 		}
 
 
@@ -1224,7 +1224,7 @@ namespace Label.Designer.Controls
                 // quick click adds no undo step.
                 if ((System.DateTime.Now - startClick) > new System.TimeSpan(0, 0, 0, 0, 300) ) AddActionToHistory();
                    
-                Debug.WriteLine("HistoyCount: " + m_GraphicListCollection.Count + " Counter: " + m_GraphicListCollectionPosition);
+                Debug.WriteLine("HistoryCount: " + m_GraphicListCollection.Count + " Counter: " + m_GraphicListCollectionPosition);
 
 			}
 		}
@@ -1269,7 +1269,7 @@ namespace Label.Designer.Controls
                 this.graphicsList = gl;
                 Refresh();
 
-                Debug.WriteLine("HistoyCount: " + m_GraphicListCollection.Count + " Counter: " + m_GraphicListCollectionPosition);
+                Debug.WriteLine("HistoryCount: " + m_GraphicListCollection.Count + " Counter: " + m_GraphicListCollectionPosition);
 
             }
         }
@@ -1285,7 +1285,7 @@ namespace Label.Designer.Controls
                 this.graphicsList = gl;
                 Refresh();
 
-                Debug.WriteLine("HistoyCount: " + m_GraphicListCollection.Count + " Counter: " + m_GraphicListCollectionPosition);
+                Debug.WriteLine("HistoryCount: " + m_GraphicListCollection.Count + " Counter: " + m_GraphicListCollectionPosition);
 
             }
         }

@@ -43,8 +43,8 @@ namespace Label.Designer.Controls
                 process.StartInfo = new System.Diagnostics.ProcessStartInfo(Application.StartupPath + "\\Label.Designer.Convertor.exe");
                 // The file and the folder are quoted because the startup path may contain spaces.
                 process.StartInfo.Arguments = " \"" + pcxfile + "\" -j --o \"" + Application.StartupPath + "\\Images\"";
-                new csUtil().logwriter("process.StartInfo:" + process.StartInfo.FileName.ToString());
-                new csUtil().logwriter("process.StartInfo.Arguments: " + process.StartInfo.Arguments.ToString());
+                new csUtil().logwriter("process.StartInfo:" + process.StartInfo.FileName);
+                new csUtil().logwriter("process.StartInfo.Arguments: " + process.StartInfo.Arguments);
                 process.StartInfo.WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden;
                 process.Start();
                 process.WaitForExit();
@@ -156,9 +156,9 @@ namespace Label.Designer.Controls
                 try
                 {
                     sw = new StreamWriter(appPath, true, System.Text.Encoding.ASCII);
-                    sw.WriteLine(outputstring + " Message: " + ex.Message.ToString());
+                    sw.WriteLine(outputstring + " Message: " + ex.Message);
                     sw.Close();
-                    Console.WriteLine("[log] " + outputstring + " Message: " + ex.Message.ToString());
+                    Console.WriteLine("[log] " + outputstring + " Message: " + ex.Message);
                 }
                 catch (Exception ex2)
                 {
@@ -172,7 +172,7 @@ namespace Label.Designer.Controls
             }
             else
             {
-                Console.WriteLine("[log] " + ltekst + " Message: " + ex.Message.ToString());
+                Console.WriteLine("[log] " + ltekst + " Message: " + ex.Message);
             }
         }
 

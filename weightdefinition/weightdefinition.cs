@@ -129,7 +129,7 @@ namespace weightdefinition
 					
             if (debug == true) {
 
-                string logfile = @Application.StartupPath + "\\RunLabellog.txt";
+                string logfile = Application.StartupPath + "\\RunLabellog.txt";
                 String logTxt = DateTime.Now.ToString() + "  --  " + ltekst;
                 StreamWriter logfileWriter = null;
 
@@ -169,15 +169,15 @@ namespace weightdefinition
 					
             if (debug == true) {
 
-                string logfile = @Application.StartupPath + "\\RunLabellog.txt";
+                string logfile = Application.StartupPath + "\\RunLabellog.txt";
                 String logTxt = DateTime.Now.ToString() + "  --  " + ltekst;
                 StreamWriter logfileWriter = null;
 
                 try {
                     logfileWriter = new StreamWriter(logfile, true, System.Text.Encoding.ASCII);
-                    logfileWriter.WriteLine(logTxt + " Message: " + ex.Message.ToString());
+                    logfileWriter.WriteLine(logTxt + " Message: " + ex.Message);
                     logfileWriter.Close();
-                    Console.WriteLine("[log] " + logTxt + " Message: " + ex.Message.ToString());
+                    Console.WriteLine("[log] " + logTxt + " Message: " + ex.Message);
                 } catch (Exception exc) {
                     Console.WriteLine("util.logwriter: " + exc.Message);
 
@@ -189,7 +189,7 @@ namespace weightdefinition
                 }
            }
            else {
-               Console.WriteLine("[log] " + ltekst + " Message: " + ex.Message.ToString());
+               Console.WriteLine("[log] " + ltekst + " Message: " + ex.Message);
            }
         }
     }
@@ -255,15 +255,14 @@ namespace weightdefinition
 			
 			// The pattern "*.def*" also matches extensions longer than ".def", such as ".default"
 			// or ".def.bak".
-			string[] files = Directory.GetFiles(@folder, "*.def*");
+			string[] files = Directory.GetFiles(folder, "*.def*");
 			for (int i = 0; i < files.Length; i++) {
-				string s = @files[i];
 				try {
 					mydef = new WeightType();
 					// Counts files found, not files loaded, so the warning below only fires when
 					// the folder has no matching files at all.
 					count ++;
-					string filepath = s.ToString();
+					string filepath = files[i];
 					string filename = filepath.Substring(filepath.LastIndexOf("\\") + 1);
 					doc.Load(filepath);
 					nodeList = doc.GetElementsByTagName("DeviceClass");
