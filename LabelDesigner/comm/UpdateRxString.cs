@@ -3,7 +3,7 @@ using System;
 namespace Label_Designer.comm
 {
     /// <summary>
-    /// Interface for update RxString
+    /// Receives the text that arrives from the printer (RxString)
     /// </summary>
     public delegate void UpdateRxString(String str);
 }
