@@ -1644,8 +1644,7 @@ namespace Label_Designer
 		/// </summary>
 		private void btDeleteInPrinter_Click(object sender, System.EventArgs e)
 		{
-			string resetstr="";
-			resetstr = System.Windows.Forms.MessageBox.Show("This will remove all labels in the printer!, Continue?","Reset printer",MessageBoxButtons.YesNo).ToString();
+			string resetstr = System.Windows.Forms.MessageBox.Show("This will remove all labels in the printer!, Continue?","Reset printer",MessageBoxButtons.YesNo).ToString();
 			if(resetstr=="Yes")
 			{
 				string resetcommand = getStartChar()+"cpresetnow\r";
@@ -2201,7 +2200,7 @@ namespace Label_Designer
 			int i=0;
 			int j=0;
 			panelStatusbar.Visible=true;
-			panelStatusbar.Top=Convert.ToInt32(this.Height /2);
+			panelStatusbar.Top=this.Height /2;
 			if(mainPrg!="")
 			{
 				string [] splitProg = mainPrg.Split('\r');
@@ -2888,8 +2887,6 @@ namespace Label_Designer
 			string s = serialConnection1.Read(serialConnection1.Available);
 			fromBuff+=s;
 
-			string dbgm;
-			dbgm = "frombuff: "+ fromBuff;
 
 			if(!doLicenseCheck && !doTest)
 			{
